@@ -11,7 +11,7 @@ namespace DriverWrapperContracts
     /// </summary>
     public static class AssemblyResolver
     {
-        private static readonly ISet<Int32> _appDomainIds = new HashSet<Int32>();
+        private static readonly ISet<int> _appDomainIds = new HashSet<int>();
 
         /// <summary>
         /// Registers the resolver search paths only once per AppDomain. The first main assembly

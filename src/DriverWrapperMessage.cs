@@ -275,7 +275,7 @@ namespace DriverWrapperContracts
         ///   Specifies operation ID to abort operation when requested to.
         /// </summary>
         [DataMember(IsRequired = true)]
-        public Int32 OperationId { get; set; }
+        public int OperationId { get; set; }
 
         /// <summary>
         ///   Specifies if wrapper operation should wait for driver operation to complete.
@@ -310,14 +310,14 @@ namespace DriverWrapperContracts
 
             // Only public instance properties marked [WriteToLog] appear in the log header. Their
             // order follows reflection order, which is not guaranteed.
-            var properties = ImmutableArray.ToImmutableArray(this.GetType().GetProperties(BindingFlags.Instance | BindingFlags.Public).Where(p => p.GetCustomAttribute<WriteToLogAttribute>() != null));
+            var properties = this.GetType().GetProperties(BindingFlags.Instance | BindingFlags.Public).Where(p => p.GetCustomAttribute<WriteToLogAttribute>() != null).ToImmutableArray();
             // With no marked properties the header is just the type name, for example
             // "AttachToDeviceRequest".
             if (properties.Any())
             {
                 builder.Append('(');
 
-                Boolean isFirst = true;
+                bool isFirst = true;
                 foreach (var property in properties)
                 {
                     if (!isFirst)
@@ -332,11 +332,11 @@ namespace DriverWrapperContracts
                     {
                         builder.Append("null");
                     }
-                    else if (value is string)
+                    else if (value is string text)
                     {
                         // String values are quoted and cut to 32 characters, for example
                         // PrintRequest(UploadId: "abc").
-                        builder.Append("\"" + StringHelper.TrimToLength((string)value, 32) + "\"");
+                        builder.Append("\"" + StringHelper.TrimToLength(text, 32) + "\"");
                     }
                     else
                     {
