@@ -5,7 +5,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
-using DriverWrapperContracts;
 using Nordeno.Reflection;
 using Nordeno.Runtime.InteropServices;
 using Nordeno.Security;
